@@ -1,0 +1,40 @@
+using System;
+using System.Net;
+using System.Reflection;
+using Newtonsoft.Json;
+
+namespace IdolMonitor
+{
+    public static class Updater
+    {
+        public static EventHandler<UpdateData> NewVersionAvailable;
+
+        public static void CheckForUpdate()
+        {
+            WebClient client = new WebClient();
+            client.DownloadStringCompleted += CheckForUpdate_Completed;
+            client.DownloadStringAsync(new Uri("http://updates.example/idolmonitor/update.json?" + (DateTime.UtcNow - new DateTime(1970, 1, 1)).TotalSeconds.ToString()));
+        }
+
+        private static void CheckForUpdate_Completed(object sender, DownloadStringCompletedEventArgs e)
+        {
+            if (e.Error != null)
+            {
+                return;
+            }
+            UpdateData data = JsonConvert.DeserializeObject<UpdateData>(e.Result);
+            Version currentVersion = Assembly.GetExecutingAssembly().GetName().Version;
+            Version latestVersion = new Version(data.Version);
+            if (latestVersion.CompareTo(currentVersion) > 0)
+            {
+                NewVersionAvailable(null, data);
+            }
+        }
+    }
+
+    public class UpdateData
+    {
+        public string Version;
+        public string Notes;
+    }
+}
