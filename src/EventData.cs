@@ -226,7 +226,7 @@ namespace IdolMonitor
         {
             WebClient wc = new WebClient();
             wc.DownloadStringCompleted += new DownloadStringCompletedEventHandler(this.TierPredictionRequest_Completed);
-            wc.DownloadStringAsync(new Uri("https://mobile.twitter.com/sif_predictions"));
+            wc.DownloadStringAsync(new Uri(Config.UserSettings.TierFeedUrl + "sif_predictions"));
         }
 
         public void TierRequest(Regions region)
@@ -234,7 +234,7 @@ namespace IdolMonitor
             string regionString = (region == Regions.EN) ? "en" : "jp";
             WebClient wc = new WebClient();
             wc.DownloadStringCompleted += new DownloadStringCompletedEventHandler(this.TierRequest_Completed);
-            wc.DownloadStringAsync(new Uri("https://mobile.twitter.com/sif" + regionString + "_trackbot"));
+            wc.DownloadStringAsync(new Uri(Config.UserSettings.TierFeedUrl + "sif" + regionString + "_trackbot"));
         }
 
         private void TierRequest_Completed(object sender, DownloadStringCompletedEventArgs e)

@@ -33,7 +33,7 @@ namespace IdolMonitor
             client.DownloadFileCompleted += client_DownloadFileCompleted;
             try
             {
-                await client.DownloadFileTaskAsync(new Uri("https://downloads.example/idol-monitor/downloads/" + fileName), fileName);
+                await client.DownloadFileTaskAsync(new Uri(Config.UserSettings.DownloadUrl + "idol-monitor/downloads/" + fileName), fileName);
             }
             catch (Exception)
             {

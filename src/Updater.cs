@@ -13,7 +13,7 @@ namespace IdolMonitor
         {
             WebClient client = new WebClient();
             client.DownloadStringCompleted += CheckForUpdate_Completed;
-            client.DownloadStringAsync(new Uri("http://updates.example/idolmonitor/update.json?" + (DateTime.UtcNow - new DateTime(1970, 1, 1)).TotalSeconds.ToString()));
+            client.DownloadStringAsync(new Uri(Config.UserSettings.UpdateUrl + "idolmonitor/update.json?" + (DateTime.UtcNow - new DateTime(1970, 1, 1)).TotalSeconds.ToString()));
         }
 
         private static void CheckForUpdate_Completed(object sender, DownloadStringCompletedEventArgs e)

@@ -24,6 +24,10 @@ namespace IdolMonitor
         public bool DontStopProxy = false;
         public int TargetPointsTier = 1;
         public int TargetPointsCustom = 50000;
+        // Base addresses of the tier feeds, the update check and the update download
+        public string TierFeedUrl = "https://mobile.twitter.com/";
+        public string UpdateUrl = "http://updates.example/";
+        public string DownloadUrl = "https://downloads.example/";
 
         // Token - Live
         public int TokenLiveDifficulty = 0;
@@ -77,6 +81,9 @@ namespace IdolMonitor
             DontStopProxy = settings.DontStopProxy;
             TargetPointsTier = settings.TargetPointsTier;
             TargetPointsCustom = settings.TargetPointsCustom;
+            TierFeedUrl = settings.TierFeedUrl;
+            UpdateUrl = settings.UpdateUrl;
+            DownloadUrl = settings.DownloadUrl;
             TokenLiveDifficulty = settings.TokenLiveDifficulty;
             TokenLiveRank = settings.TokenLiveRank;
             TokenLiveCombo = settings.TokenLiveCombo;

@@ -1,0 +1,10 @@
+namespace IdolMonitor
+{
+    public enum EventTypes
+    {
+        TokenEvent,
+        ScoreMatch,
+        MedleyFest,
+        ChallengeFest
+    }
+}

@@ -1,0 +1,8 @@
+namespace IdolMonitor
+{
+    public enum Regions
+    {
+        EN,
+        JP
+    }
+}
