@@ -7,8 +7,8 @@ namespace IdolMonitor.Tests
 {
     public class EventDataTests
     {
-        // Serves both feeds, fetches them for the region and returns the values that stood when
-        // Recalculated was raised, with how often it was raised.
+        // Serves both feeds, fetches them for the region, checks that Recalculated was raised once
+        // and returns the four tiers as they stood then.
         private static int[] Fetch(Regions region, string tierPage, string predictionPage)
         {
             Dictionary<string, string> pages = new Dictionary<string, string>
