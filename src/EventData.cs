@@ -239,7 +239,8 @@ namespace IdolMonitor
 
         private void TierRequest_Completed(object sender, DownloadStringCompletedEventArgs e)
         {
-            string feedString = e.Result;
+            // A failed download reads as a page without the tier lines.
+            string feedString = (e.Error == null) ? e.Result : "";
             GroupCollection gc;
             // Only the first "T1:" match in the page is used.
             gc = Regex.Match(feedString, "T1: ([0-9]+)").Groups;
@@ -270,7 +271,7 @@ namespace IdolMonitor
         private void TierPredictionRequest_Completed(object sender, DownloadStringCompletedEventArgs e)
         {
             string regionString = (Config.CurrentSession.Region == Regions.EN) ? "EN" : "JP";
-            string feedString = e.Result;
+            string feedString = (e.Error == null) ? e.Result : "";
             GroupCollection gc;
             // The lazy .*? takes the first PT1 value that follows this region's tag. This feed
             // tags regions in upper case, while the tier feed URL uses lower case.

@@ -59,6 +59,7 @@ namespace IdolMonitor
             catch (Exception)
             {
                 MessageBox.Show("The updated version failed to start. Please exit Idol Monitor and start it manually.", "Error", MessageBoxButton.OK, MessageBoxImage.Error);
+                downloading = false;
                 return;
             }
         }

@@ -22,9 +22,18 @@ namespace IdolMonitor
             {
                 return;
             }
-            UpdateData data = JsonConvert.DeserializeObject<UpdateData>(e.Result);
+            UpdateData data;
+            Version latestVersion;
+            try
+            {
+                data = JsonConvert.DeserializeObject<UpdateData>(e.Result);
+                latestVersion = new Version(data.Version);
+            }
+            catch (Exception)
+            {
+                return;
+            }
             Version currentVersion = Assembly.GetExecutingAssembly().GetName().Version;
-            Version latestVersion = new Version(data.Version);
             if (latestVersion.CompareTo(currentVersion) > 0)
             {
                 NewVersionAvailable(null, data);

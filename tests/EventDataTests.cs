@@ -50,6 +50,11 @@ namespace IdolMonitor.Tests
         {
             int[] tiers = Fetch(Regions.JP, "No tiers yet", "[EN] PT1: 41000 PT2: 21000\n[JP] PT1: 30000\n");
             Assert.Equal(new[] { 0, 0, 30000, 0 }, tiers);
+            // A feed that fails to download (404 here) counts as a page without the lines.
+            tiers = Fetch(Regions.EN, null, "[EN] PT1: 41000 PT2: 21000\n");
+            Assert.Equal(new[] { 0, 0, 41000, 21000 }, tiers);
+            tiers = Fetch(Regions.EN, "T1: 40000\nT2: 20000\n", null);
+            Assert.Equal(new[] { 40000, 20000, 0, 0 }, tiers);
         }
 
         // Recalculates through EventData with a custom target and about hours + 0.5 hours left.

@@ -13,7 +13,8 @@ using Xunit;
 namespace IdolMonitor.Tests
 {
     /// <summary>
-    /// Serves fixed pages by path on 127.0.0.1, in place of the feeds and the update server.
+    /// Serves fixed pages by path on 127.0.0.1, in place of the feeds and the update server. A path
+    /// that is missing or holds null gives 404.
     /// </summary>
     public sealed class FeedServer : IDisposable
     {
@@ -45,7 +46,7 @@ namespace IdolMonitor.Tests
                     return;
                 }
                 string page;
-                context.Response.StatusCode = pages.TryGetValue(context.Request.Url.AbsolutePath, out page) ? 200 : 404;
+                context.Response.StatusCode = (pages.TryGetValue(context.Request.Url.AbsolutePath, out page) && page != null) ? 200 : 404;
                 byte[] body = Encoding.UTF8.GetBytes(page ?? "");
                 context.Response.OutputStream.Write(body, 0, body.Length);
                 context.Response.Close();
