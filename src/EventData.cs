@@ -225,7 +225,7 @@ namespace IdolMonitor
         public void TierPredictionRequest(Regions region)
         {
             WebClient wc = new WebClient();
-            wc.DownloadStringCompleted += new DownloadStringCompletedEventHandler(this.TierPredictionRequest_Completed);
+            wc.DownloadStringCompleted += this.TierPredictionRequest_Completed;
             wc.DownloadStringAsync(new Uri(Config.UserSettings.TierFeedUrl + "sif_predictions"));
         }
 
@@ -233,7 +233,7 @@ namespace IdolMonitor
         {
             string regionString = (region == Regions.EN) ? "en" : "jp";
             WebClient wc = new WebClient();
-            wc.DownloadStringCompleted += new DownloadStringCompletedEventHandler(this.TierRequest_Completed);
+            wc.DownloadStringCompleted += this.TierRequest_Completed;
             wc.DownloadStringAsync(new Uri(Config.UserSettings.TierFeedUrl + "sif" + regionString + "_trackbot"));
         }
 
